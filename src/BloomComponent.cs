@@ -6,7 +6,8 @@ namespace wellato
     /// <summary>
     /// Post-processes the finished frame after the game has drawn it: the parts brighter than
     /// BloomThreshold are taken out, blurred across and down by BlurAmount, and added back over the
-    /// frame by the intensities and saturations of Settings.
+    /// frame by the intensities and saturations of Settings. The last pass draws the frame itself,
+    /// with the blurred bloom as its effect's second texture.
     /// </summary>
     public class BloomComponent : DrawableGameComponent
     {
@@ -30,10 +31,12 @@ namespace wellato
             gaussianBlurEffect = Game.Content.Load<Effect>("Effects\\GaussianBlur");
             bloomCombineEffect = Game.Content.Load<Effect>("Effects\\BloomCombine");
 
+            // The bright parts are blurred at half size, which also widens the blur.
             PresentationParameters pp = GraphicsDevice.PresentationParameters;
-            sceneTexture = new ResolveTexture2D(GraphicsDevice, pp.BackBufferWidth, pp.BackBufferHeight, 1, GraphicsDevice.DisplayMode.Format);
-            renderTarget1 = Game1.CloneRenderTarget(GraphicsDevice, 1);
-            renderTarget2 = Game1.CloneRenderTarget(GraphicsDevice, 1);
+            SurfaceFormat format = GraphicsDevice.DisplayMode.Format;
+            sceneTexture = new ResolveTexture2D(GraphicsDevice, pp.BackBufferWidth, pp.BackBufferHeight, 1, format);
+            renderTarget1 = new RenderTarget2D(GraphicsDevice, pp.BackBufferWidth / 2, pp.BackBufferHeight / 2, 1, format);
+            renderTarget2 = new RenderTarget2D(GraphicsDevice, pp.BackBufferWidth / 2, pp.BackBufferHeight / 2, 1, format);
 
             base.LoadContent();
         }
@@ -55,8 +58,8 @@ namespace wellato
             bloomCombineEffect.Parameters["BaseIntensity"].SetValue(Settings.BaseIntensity);
             bloomCombineEffect.Parameters["BloomSaturation"].SetValue(Settings.BloomSaturation);
             bloomCombineEffect.Parameters["BaseSaturation"].SetValue(Settings.BaseSaturation);
-            bloomCombineEffect.Parameters["BaseTexture"].SetValue(sceneTexture);
-            DrawFullscreenQuad(renderTarget1.GetTexture(), null, bloomCombineEffect);
+            bloomCombineEffect.Parameters["BloomTexture"].SetValue(renderTarget1.GetTexture());
+            DrawFullscreenQuad(sceneTexture, null, bloomCombineEffect);
 
             base.Draw(gameTime);
         }
@@ -68,12 +71,14 @@ namespace wellato
         void DrawFullscreenQuad(Texture2D texture, RenderTarget2D renderTarget, Effect effect)
         {
             GraphicsDevice.SetRenderTarget(0, renderTarget);
+            Rectangle target = renderTarget == null ? new Rectangle(0, 0, sceneTexture.Width, sceneTexture.Height)
+                                                    : new Rectangle(0, 0, renderTarget.Width, renderTarget.Height);
 
             spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Immediate, SaveStateMode.None);
             effect.Begin();
             effect.CurrentTechnique.Passes[0].Begin();
 
-            spriteBatch.Draw(texture, Vector2.Zero, Color.White);
+            spriteBatch.Draw(texture, target, Color.White);
             spriteBatch.End();
 
             effect.CurrentTechnique.Passes[0].End();

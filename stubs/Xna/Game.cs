@@ -60,7 +60,8 @@ namespace Microsoft.Xna.Framework
 
         /// <summary>
         /// One Update and one Draw with a fixed 1/60 s step, outside MonoGame's clock, so that
-        /// tests step the game frame by frame; the first call initializes the game.
+        /// tests step the game frame by frame; the first call initializes the game. The frame is
+        /// presented as in the loop, which also lets it finish drawing.
         /// </summary>
         public void Tick()
         {
@@ -74,6 +75,7 @@ namespace Microsoft.Xna.Framework
             GameTime gameTime = new GameTime(totalGameTime, step);
             Update(gameTime);
             Draw(gameTime);
+            host.GraphicsDevice.Present();
         }
 
         public void Exit() { host.Exit(); }

@@ -121,11 +121,14 @@ namespace Microsoft.Xna.Framework.Graphics
         internal readonly MgGraphics.RenderTarget2D target;
         readonly Texture2D texture;
 
-        public RenderTarget2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, SurfaceFormat format, MultiSampleType multiSampleType, int multiSampleQuality)
+        public RenderTarget2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, SurfaceFormat format)
         {
             target = new MgGraphics.RenderTarget2D(graphicsDevice.device, width, height);
             texture = new Texture2D(target);
         }
+
+        public RenderTarget2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, SurfaceFormat format, MultiSampleType multiSampleType, int multiSampleQuality)
+            : this(graphicsDevice, width, height, numberLevels, format) { }
 
         public int Width { get { return target.Width; } }
         public int Height { get { return target.Height; } }

@@ -1,10 +1,10 @@
-// Last bloom pass: the blurred bright parts (drawn, in sampler 0) are added over the frame
-// (BaseTexture), each first brought to its saturation and weighted by its intensity.
+// Last bloom pass: the blurred bright parts (BloomTexture) are added over the frame (drawn, in
+// sampler 0), each first brought to its saturation and weighted by its intensity.
 
-sampler BloomSampler : register(s0);
+sampler BaseSampler : register(s0);
 
-texture BaseTexture;
-sampler BaseSampler = sampler_state { Texture = (BaseTexture); };
+texture BloomTexture;
+sampler BloomSampler = sampler_state { Texture = (BloomTexture); };
 
 float BloomIntensity;
 float BaseIntensity;
