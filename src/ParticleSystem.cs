@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -88,7 +89,7 @@ namespace wellato
         protected virtual void InitializeParticle(Particle p, Vector2 where)
         {
             float angle = Game1.RandomBetween(0, MathHelper.TwoPi);
-            Vector2 direction = new Vector2((float)System.Math.Cos(angle), (float)System.Math.Sin(angle));
+            Vector2 direction = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
 
             p.Initialize(where,
                 direction * Game1.RandomBetween(minInitialSpeed, maxInitialSpeed),

@@ -34,13 +34,8 @@ namespace Microsoft.Xna.Framework.Audio
 
         public bool IsPlaying { get; private set; }
         public bool IsPaused { get; private set; }
-        public bool IsStopped { get; private set; }
 
-        public void Play()
-        {
-            IsPlaying = true;
-            IsStopped = false;
-        }
+        public void Play() { IsPlaying = true; }
 
         public void Pause() { IsPaused = IsPlaying; }
 
@@ -50,7 +45,6 @@ namespace Microsoft.Xna.Framework.Audio
         {
             IsPlaying = false;
             IsPaused = false;
-            IsStopped = true;
         }
     }
 }

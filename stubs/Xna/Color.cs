@@ -55,13 +55,6 @@ namespace Microsoft.Xna.Framework
                 (int)(value1.A + (value2.A - value1.A) * amount + 0.5f));
         }
 
-        public static bool operator ==(Color a, Color b) { return a.R == b.R && a.G == b.G && a.B == b.B && a.A == b.A; }
-        public static bool operator !=(Color a, Color b) { return !(a == b); }
-        public override bool Equals(object obj) { return obj is Color && this == (Color)obj; }
-        public override int GetHashCode() { return (R << 24) | (G << 16) | (B << 8) | A; }
-        public override string ToString() { return "{R:" + R + " G:" + G + " B:" + B + " A:" + A + "}"; }
-
-        public static Color Black { get { return new Color(0, 0, 0); } }
         public static Color Blue { get { return new Color(0, 0, 255); } }
         public static Color Chocolate { get { return new Color(210, 105, 30); } }
         public static Color DarkGreen { get { return new Color(0, 100, 0); } }

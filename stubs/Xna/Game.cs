@@ -3,7 +3,6 @@
 // (fixed 60 Hz step) and calls back into this Game's Initialize, Update, Draw and OnExiting.
 extern alias MG;
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Microsoft.Xna.Framework.Content;
@@ -16,13 +15,8 @@ namespace Microsoft.Xna.Framework
 
     public class GameTime
     {
-        internal GameTime(TimeSpan totalGameTime, TimeSpan elapsedGameTime)
-        {
-            TotalGameTime = totalGameTime;
-            ElapsedGameTime = elapsedGameTime;
-        }
+        internal GameTime(TimeSpan elapsedGameTime) { ElapsedGameTime = elapsedGameTime; }
 
-        public TimeSpan TotalGameTime { get; private set; }
         public TimeSpan ElapsedGameTime { get; private set; }
     }
 
@@ -31,7 +25,6 @@ namespace Microsoft.Xna.Framework
         static readonly TimeSpan step = TimeSpan.FromTicks(TimeSpan.TicksPerSecond / 60);
         internal readonly Host host;
         GraphicsDevice graphicsDevice;
-        TimeSpan totalGameTime;
         bool initialized;
         bool stepping;
 
@@ -71,10 +64,8 @@ namespace Microsoft.Xna.Framework
                 host.RunOneFrame();
                 stepping = false;
             }
-            totalGameTime += step;
-            GameTime gameTime = new GameTime(totalGameTime, step);
-            Update(gameTime);
-            Draw(gameTime);
+            Update(new GameTime(step));
+            Draw(new GameTime(step));
             host.GraphicsDevice.Present();
         }
 
@@ -127,13 +118,13 @@ namespace Microsoft.Xna.Framework
             protected override void Update(Mg.GameTime gameTime)
             {
                 if (!owner.stepping)
-                    owner.Update(new GameTime(gameTime.TotalGameTime, gameTime.ElapsedGameTime));
+                    owner.Update(new GameTime(gameTime.ElapsedGameTime));
             }
 
             protected override void Draw(Mg.GameTime gameTime)
             {
                 if (!owner.stepping)
-                    owner.Draw(new GameTime(gameTime.TotalGameTime, gameTime.ElapsedGameTime));
+                    owner.Draw(new GameTime(gameTime.ElapsedGameTime));
             }
 
             protected override void OnExiting(object sender, Mg.ExitingEventArgs args)

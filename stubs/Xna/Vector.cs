@@ -28,11 +28,6 @@ namespace Microsoft.Xna.Framework
         public static Vector2 operator *(Vector2 a, float s) { return new Vector2(a.X * s, a.Y * s); }
         public static Vector2 operator *(float s, Vector2 a) { return new Vector2(a.X * s, a.Y * s); }
         public static Vector2 operator /(Vector2 a, float s) { return new Vector2(a.X / s, a.Y / s); }
-        public static bool operator ==(Vector2 a, Vector2 b) { return a.X == b.X && a.Y == b.Y; }
-        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-        public override bool Equals(object obj) { return obj is Vector2 && this == (Vector2)obj; }
-        public override int GetHashCode() { return X.GetHashCode() ^ (Y.GetHashCode() * 397); }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + "}"; }
 
         public static Vector2 Min(Vector2 a, Vector2 b) { return new Vector2(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y)); }
         public static Vector2 Max(Vector2 a, Vector2 b) { return new Vector2(Math.Max(a.X, b.X), Math.Max(a.Y, b.Y)); }
