@@ -9,7 +9,7 @@ namespace Game.Tests
     /// </summary>
     public class QuitTests : GameTest
     {
-        public static void Main()
+        static void Main()
         {
             using (QuitTests test = new QuitTests())
             {
