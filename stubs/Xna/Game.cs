@@ -64,8 +64,9 @@ namespace Microsoft.Xna.Framework
                 host.RunOneFrame();
                 stepping = false;
             }
-            Update(new GameTime(step));
-            Draw(new GameTime(step));
+            GameTime gameTime = new GameTime(step);
+            Update(gameTime);
+            Draw(gameTime);
             host.GraphicsDevice.Present();
         }
 
