@@ -933,6 +933,7 @@ namespace wellato
                                         {
                                             enemy.isHit = true;
                                             bullet.alive = false;
+                                            break;
                                         }
                                     }
                                 }

@@ -311,9 +311,8 @@ namespace wellato
             }
             else if (sixteenthNoteInc > 13 && sixteenthNote <= 17)
             {
-                // For example, 14.0 gives (26 - 14) * 0.125 = 1.5, so this branch can return
-                // values above 1.
-                return (float)((26f - sixteenthNoteInc) * (.125f));
+                // This window runs on into the next bar's [1,5], so 13 gives 1 and 17 gives 0.5.
+                return (float)((21f - sixteenthNoteInc) * (.125f));
             }
             else if (sixteenthNoteInc > 5 && sixteenthNoteInc <= 13)
             {

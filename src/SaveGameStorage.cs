@@ -67,12 +67,12 @@ namespace wellato
                 filename = Path.Combine(container.Path, "savegame.xml");
 
                 // Save the file
-                FileStream fs = File.Open(filename, FileMode.Create);
-                XmlSerializer XmlSer = new XmlSerializer(typeof(SaveGame));
-                XmlSer.Serialize(fs, sg);
-                fs.Close();
-
-                container.Dispose();
+                using (container)
+                using (FileStream fs = File.Open(filename, FileMode.Create))
+                {
+                    XmlSerializer XmlSer = new XmlSerializer(typeof(SaveGame));
+                    XmlSer.Serialize(fs, sg);
+                }
                 
                 saveRequested = false;
                 saveFinished = true;
@@ -93,12 +93,12 @@ namespace wellato
                 filename = Path.Combine(container.Path, "savegame.xml");
 
                 // Save the file
-                FileStream fs = File.Open(filename, FileMode.Create);
-                XmlSerializer XmlSer = new XmlSerializer(typeof(SaveGame));
-                XmlSer.Serialize(fs, sg);
-                fs.Close();
-
-                container.Dispose();
+                using (container)
+                using (FileStream fs = File.Open(filename, FileMode.Create))
+                {
+                    XmlSerializer XmlSer = new XmlSerializer(typeof(SaveGame));
+                    XmlSer.Serialize(fs, sg);
+                }
 
                 saveRequested = false;
                 saveFinished = true;
@@ -140,12 +140,20 @@ namespace wellato
                 else
                 {
                     // Open the file
-                    FileStream fs = File.Open(filename, FileMode.Open, FileAccess.Read);
-
-                    // Read the data from the file
-                    XmlSerializer XmlSer = new XmlSerializer(typeof(SaveGame));
-                    storageSG = (SaveGame)XmlSer.Deserialize(fs);
-                    fs.Close();
+                    using (FileStream fs = File.Open(filename, FileMode.Open, FileAccess.Read))
+                    {
+                        // Read the data from the file. A save that can't be read is treated as
+                        // missing.
+                        XmlSerializer XmlSer = new XmlSerializer(typeof(SaveGame));
+                        try
+                        {
+                            storageSG = (SaveGame)XmlSer.Deserialize(fs);
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            storageSG = new SaveGame();
+                        }
+                    }
                 }
 
                 container.Dispose();
