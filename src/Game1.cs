@@ -938,31 +938,31 @@ namespace wellato
                                     }
                                 }
                             }
-                            // hVocals and hDrums are reused for every enemy type. In each block,
-                            // hVocals is how many enemies to spawn in one burst and hDrums is the
-                            // alive-count cap that gates the burst. Each block below reassigns
-                            // both before its own spawn check. When no branch matches, the
-                            // previous block's values carry over.
-                            int hVocals = 0, hDrums = 0;
+                            // spawnCount and aliveCap are reused for every enemy type. In each
+                            // block, spawnCount is how many enemies to spawn in one burst and
+                            // aliveCap is the alive-count cap that gates the burst. Each block below
+                            // reassigns both before its own spawn check. When no branch matches,
+                            // the previous block's values carry over.
+                            int spawnCount = 0, aliveCap = 0;
 
                             // The drum bursts use these values: waves 1 to 4 set them, and any
                             // other wave keeps the zeroes from the declaration.
-                            if (soundtrack.waveNumber == 1 && score >= 500) { hVocals = 3; hDrums = 3; }
-                            else if (soundtrack.waveNumber == 1) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 2 && !(soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2)) { hVocals = 5; hDrums = 10; }
-                            else if (soundtrack.waveNumber == 3) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 4 && ((soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) || (soundtrack.initChord == false && soundtrack.chordCounter == 1))) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 4) { hVocals = 8; hDrums = 20; }
+                            if (soundtrack.waveNumber == 1 && score >= 500) { spawnCount = 3; aliveCap = 3; }
+                            else if (soundtrack.waveNumber == 1) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 2 && !(soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2)) { spawnCount = 5; aliveCap = 10; }
+                            else if (soundtrack.waveNumber == 3) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 4 && ((soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) || (soundtrack.initChord == false && soundtrack.chordCounter == 1))) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 4) { spawnCount = 8; aliveCap = 20; }
 
                             if (soundtrack.getSixteenth() == 11)
                             {
                                 if (soundtrack.chordCounter == 2 || soundtrack.chordCounter == 4)
                                 {
-                                    if (numberDrumsAlive <= hDrums)
+                                    if (numberDrumsAlive <= aliveCap)
                                     {
-                                        // Drums spawn hVocals at a time, but only while
+                                        // Drums spawn spawnCount at a time, but only while
                                         // numberDrumsAlive is at or under the cap.
-                                        for (int i = 1; i <= hVocals; i++)
+                                        for (int i = 1; i <= spawnCount; i++)
                                         {
                                             SpawnEnemyDrums();
                                         }
@@ -970,35 +970,35 @@ namespace wellato
                                 }
                             }
 
-                            if (soundtrack.waveNumber == 1) { hVocals = 2; hDrums = 8; }
-                            else if (soundtrack.waveNumber == 2) { hVocals = 2; hDrums = 10; }
-                            else if (soundtrack.waveNumber == 3) { hVocals = 5; hDrums = 15; }
-                            else if (soundtrack.waveNumber == 4 && soundtrack.initChord == true) { hVocals = 2; hDrums = 10; }
-                            else if (soundtrack.waveNumber == 4 && soundtrack.initChord == false) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 5) { hVocals = 2; hDrums = 6; }
+                            if (soundtrack.waveNumber == 1) { spawnCount = 2; aliveCap = 8; }
+                            else if (soundtrack.waveNumber == 2) { spawnCount = 2; aliveCap = 10; }
+                            else if (soundtrack.waveNumber == 3) { spawnCount = 5; aliveCap = 15; }
+                            else if (soundtrack.waveNumber == 4 && soundtrack.initChord == true) { spawnCount = 2; aliveCap = 10; }
+                            else if (soundtrack.waveNumber == 4 && soundtrack.initChord == false) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 5) { spawnCount = 2; aliveCap = 6; }
 
-                            if (soundtrack.getSixteenth() == 3 && numberBassAlive <= hDrums)
+                            if (soundtrack.getSixteenth() == 3 && numberBassAlive <= aliveCap)
                             {
 
-                                for (int i = 1; i <= hVocals; i++)
+                                for (int i = 1; i <= spawnCount; i++)
                                 {
                                     SpawnEnemyBass();
                                 }
                             }
-                            if (soundtrack.waveNumber == 1) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 2 && soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) { hVocals = 1; hDrums = 1; }
-                            else if (soundtrack.waveNumber == 2) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 3) { hVocals = 2; hDrums = 3; }
-                            else if (soundtrack.waveNumber == 4 && ((soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) || (soundtrack.initChord == false && soundtrack.chordCounter == 1))) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 4) { hVocals = 2; hDrums = 4; }
-                            else { hVocals = 0; hDrums = 0; }
+                            if (soundtrack.waveNumber == 1) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 2 && soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) { spawnCount = 1; aliveCap = 1; }
+                            else if (soundtrack.waveNumber == 2) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 3) { spawnCount = 2; aliveCap = 3; }
+                            else if (soundtrack.waveNumber == 4 && ((soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) || (soundtrack.initChord == false && soundtrack.chordCounter == 1))) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 4) { spawnCount = 2; aliveCap = 4; }
+                            else { spawnCount = 0; aliveCap = 0; }
 
                             if (soundtrack.getSixteenth() == 11 && soundtrack.chordCounter == 4)
                             {
 
-                                if (numberVocalAlive < hDrums)
+                                if (numberVocalAlive < aliveCap)
                                 {
-                                    for (int i = 1; i <= hVocals; i++)
+                                    for (int i = 1; i <= spawnCount; i++)
                                     {
                                         SpawnEnemyVocal();
                                     }
@@ -1011,27 +1011,27 @@ namespace wellato
                             // count reaches 2 or more.
                             if (mode == 3)
                             {
-                                if (score >= 20000) { hVocals = 6; hDrums = 18; }
-                                else if (score >= 15000) { hVocals = 4; hDrums = 18; }
-                                else if (score >= 10000) { hVocals = 3; hDrums = 15; }
-                                else if (score >= 5000) { hVocals = 2; hDrums = 12; }
-                                else { hVocals = 0; hDrums = 0; }
+                                if (score >= 20000) { spawnCount = 6; aliveCap = 18; }
+                                else if (score >= 15000) { spawnCount = 4; aliveCap = 18; }
+                                else if (score >= 10000) { spawnCount = 3; aliveCap = 15; }
+                                else if (score >= 5000) { spawnCount = 2; aliveCap = 12; }
+                                else { spawnCount = 0; aliveCap = 0; }
                             }
                            
-                            else if (soundtrack.waveNumber == 1) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 2 && !(soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) && score >= 3000) { hVocals = 1; hDrums = 4; }
-                            else if (soundtrack.waveNumber == 3) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 4 && score >= 15000) { hVocals = 2; hDrums = 8; }
+                            else if (soundtrack.waveNumber == 1) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 2 && !(soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) && score >= 3000) { spawnCount = 1; aliveCap = 4; }
+                            else if (soundtrack.waveNumber == 3) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 4 && score >= 15000) { spawnCount = 2; aliveCap = 8; }
                             
-                            else if (soundtrack.waveNumber == 5 && lastChordCounter < 2) { hVocals = 4; hDrums = 15; }
-                            else if (lastChordCounter == 2) { hVocals = 5; hDrums = 20; }
-                            else if (lastChordCounter > 2) { hVocals = 6; hDrums = 35; }
+                            else if (soundtrack.waveNumber == 5 && lastChordCounter < 2) { spawnCount = 4; aliveCap = 15; }
+                            else if (lastChordCounter == 2) { spawnCount = 5; aliveCap = 20; }
+                            else if (lastChordCounter > 2) { spawnCount = 6; aliveCap = 35; }
 
-                            else if (soundtrack.waveNumber == 4) { hVocals = 0; hDrums = 0; }
+                            else if (soundtrack.waveNumber == 4) { spawnCount = 0; aliveCap = 0; }
 
                             if (soundtrack.getSixteenth() == 2 || soundtrack.getSixteenth() == 11)
                             {
-                                if (numberTrumpetAlive <= hDrums)
+                                if (numberTrumpetAlive <= aliveCap)
                                 {
                                     // All trumpets in one burst share a random spawn point. It is
                                     // kept at least 400 by 300 units inside the field's right and
@@ -1042,7 +1042,7 @@ namespace wellato
                                     trumpetOrder = 0;
                                     trumpetDecider++;
                                     if (trumpetDecider >= 4) { trumpetDecider = 0; }
-                                    for (int i = 1; i <= hVocals; i++)
+                                    for (int i = 1; i <= spawnCount; i++)
                                     {
                                         SpawnEnemyTrumpet(trumpetDecider);
                                         trumpetOrder++;
@@ -1053,19 +1053,19 @@ namespace wellato
                             }
 
 
-                            if (soundtrack.waveNumber == 1) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 2) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 3 && soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2 && soundtrack.chordCounter == 4) { hVocals = 2; hDrums = 2; }
-                            else if (soundtrack.waveNumber == 3) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 4 && ((soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) || (soundtrack.initChord == false && soundtrack.chordCounter == 1))) { hVocals = 0; hDrums = 0; }
-                            else if (soundtrack.waveNumber == 4) { hVocals = 3; hDrums = 3; }
-                            else if (soundtrack.waveNumber == 5) { hVocals = 0; hDrums = 0; }
+                            if (soundtrack.waveNumber == 1) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 2) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 3 && soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2 && soundtrack.chordCounter == 4) { spawnCount = 2; aliveCap = 2; }
+                            else if (soundtrack.waveNumber == 3) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 4 && ((soundtrack.isWaveTransitioning && soundtrack.measureNumber == 2) || (soundtrack.initChord == false && soundtrack.chordCounter == 1))) { spawnCount = 0; aliveCap = 0; }
+                            else if (soundtrack.waveNumber == 4) { spawnCount = 3; aliveCap = 3; }
+                            else if (soundtrack.waveNumber == 5) { spawnCount = 0; aliveCap = 0; }
 
-                            if (soundtrack.getSixteenth() == 11 && numberGuitarAlive < hDrums)
+                            if (soundtrack.getSixteenth() == 11 && numberGuitarAlive < aliveCap)
                             {
                                 if (soundtrack.chordCounter == 1 || soundtrack.chordCounter == 3)
                                 {
-                                    for (int i = 1; i <= hVocals; i++)
+                                    for (int i = 1; i <= spawnCount; i++)
                                     {
                                         SpawnEnemyGuitar();
                                     }
