@@ -65,7 +65,7 @@ namespace wellato
         Color starscape1tint, starscape2tint;
         public static int lastChordCounter;
         public static Vector2 scrollOffset;
-        public double tempCounter;
+        public double pausedCounter;
         SignedInGamer gamer;
         SaveGameStorage storage = new SaveGameStorage();
         SaveGame sg = new SaveGame();
@@ -609,7 +609,7 @@ namespace wellato
                 {
                     SetGameState("Gameplay");
                     SetMenuState("Base");
-                    soundtrack.counter = tempCounter;
+                    soundtrack.counter = pausedCounter;
                     return;
                 }
 
@@ -657,7 +657,7 @@ namespace wellato
                             }
                             if (gameState.isPaused)
                             {
-                                soundtrack.counter = tempCounter;
+                                soundtrack.counter = pausedCounter;
                                 SetGameState("Gameplay");
                             }
                         }
@@ -1229,9 +1229,9 @@ namespace wellato
                         if (inputState.IsPauseGame(controllingPlayer) || !IsActive || disconnected)
                         {
                             SetGameState("Paused");
-                            // The soundtrack counter is parked here and restored from tempCounter
+                            // The soundtrack counter is parked here and restored from pausedCounter
                             // on resume. That keeps the beat position across the pause.
-                            tempCounter = soundtrack.counter;
+                            pausedCounter = soundtrack.counter;
                             soundtrack.counter = 0;
 
                         }

@@ -379,7 +379,7 @@ namespace wellato
             return 1 - betweenBarsSmooth();
         }
 
-        public void CountBeats2(GameTime gameTime)
+        public void CountBeats(GameTime gameTime)
         {
             
             // Time only accumulates while gameplay is running, so the beat clock freezes during
@@ -414,7 +414,7 @@ namespace wellato
                 if (Game1.gameState.isGameplay)
                 {
 
-                    CountBeats2(gameTime);
+                    CountBeats(gameTime);
 
                     // The wave advances only on the first sixteenth of measure 1, chord 1. This
                     // keeps a requested transition aligned to the start of the two-measure phrase.

@@ -184,7 +184,7 @@ namespace Game.Tests
             Press(Keys.Escape);
             Assert.True(State.isPaused);
             Assert.Equal(0, Soundtrack.counter);
-            double parked = game.tempCounter;
+            double parked = game.pausedCounter;
             Assert.True(parked > 0);
 
             Press(Keys.Escape);
