@@ -152,16 +152,16 @@ namespace wellato
                 // to the music.
                 if (soundtrack.sixteenthNote < 5 || (soundtrack.sixteenthNote >= 9 && soundtrack.sixteenthNote < 13))
                 {
-                    float myX = player.Position.X - Position.X;
-                    float myY = player.Position.Y - Position.Y;
+                    float toPlayerX = player.Position.X - Position.X;
+                    float toPlayerY = player.Position.Y - Position.Y;
                     // Horizontal moves win when the player is to the right even if further away
                     // vertically, so vertical chasing only happens when the player is to the left
                     // and vertically closer.
-                    if (Math.Abs(myX) > Math.Abs(myY) && myX < 0) // closer to player horizontally and player is to the left
+                    if (Math.Abs(toPlayerX) > Math.Abs(toPlayerY) && toPlayerX < 0) // closer to player horizontally and player is to the left
                         Position.X -= speedVariable;
-                    else if (myX >= 0) // player is to the right
+                    else if (toPlayerX >= 0) // player is to the right
                         Position.X += speedVariable;
-                    else if (myY < 0) // player is higher up
+                    else if (toPlayerY < 0) // player is higher up
                         Position.Y -= speedVariable;
                     else
                         Position.Y += speedVariable;

@@ -142,29 +142,29 @@ namespace wellato
         /// </summary>
         public Vector2 setTrumpetSpawn(PlayingField playableRect)
         {
-            Vector2 temp = new Vector2(0f,0f);
+            Vector2 spawnPoint = new Vector2(0f,0f);
             if (Game1.trumpetDecider == 0)//enemies starting from bottom
             {
-                temp.Y = playableRect.Bottom + 10f;
-                temp.X = EnemyTrumpet.spawnLocation.X + (Game1.trumpetOrder * 80);
+                spawnPoint.Y = playableRect.Bottom + 10f;
+                spawnPoint.X = EnemyTrumpet.spawnLocation.X + (Game1.trumpetOrder * 80);
             }
             else if (Game1.trumpetDecider == 1)//enemies starting from top
             {
-                temp.Y = playableRect.Top-10f;
-                temp.X = EnemyTrumpet.spawnLocation.X + (Game1.trumpetOrder * 80);
+                spawnPoint.Y = playableRect.Top-10f;
+                spawnPoint.X = EnemyTrumpet.spawnLocation.X + (Game1.trumpetOrder * 80);
             }
             else if (Game1.trumpetDecider == 2)//enemies starting from left
             {
-                temp.Y = EnemyTrumpet.spawnLocation.Y + (Game1.trumpetOrder*80);
-                temp.X = playableRect.Left + 10f;
+                spawnPoint.Y = EnemyTrumpet.spawnLocation.Y + (Game1.trumpetOrder*80);
+                spawnPoint.X = playableRect.Left + 10f;
             }
             else //enemies starting from right
             {
-                temp.Y = EnemyTrumpet.spawnLocation.Y + (Game1.trumpetOrder*80);
-                temp.X = playableRect.Right - 10f;
+                spawnPoint.Y = EnemyTrumpet.spawnLocation.Y + (Game1.trumpetOrder*80);
+                spawnPoint.X = playableRect.Right - 10f;
             }
 
-            return temp;
+            return spawnPoint;
         }
 
         public override void update(PlayingField viewportRect, Music soundtrack, GameTime theGameTime, CalculusWarrior player)

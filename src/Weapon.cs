@@ -18,7 +18,7 @@ namespace wellato
         /// Angular offset in radians of the two side shots of the three-shot spread, one on each
         /// side of the center shot.
         /// </summary>
-        private float bulletPositionFactor = 0.035f;
+        private float spreadAngle = 0.035f;
         /// <summary>
         /// Pool of bullets. A dead bullet is revived before a new one is appended, so the list only
         /// grows when every bullet is alive.
@@ -120,7 +120,7 @@ namespace wellato
                 turnFactor = 0;
             }
             // With offset 0.035, a weapon at 1.0 rad fires this shot at 1.035.
-            float shotRotation = rotation + bulletPositionFactor;
+            float shotRotation = rotation + spreadAngle;
             bool fired = false;
             foreach (Bullet bullet in bullets)
             {
@@ -188,7 +188,7 @@ namespace wellato
             {
                 turnFactor = 0;
             }
-            float shotRotation = rotation - bulletPositionFactor;
+            float shotRotation = rotation - spreadAngle;
             bool fired = false;
             foreach (Bullet bullet in bullets)
             {
