@@ -238,7 +238,7 @@ namespace wellato
                 {
                     // Rotation 0 points up and grows clockwise, so the stick angle is negated and
                     // shifted by a quarter turn, then moved into [0, 2Pi).
-                    targetRotation = (float)(-Math.Atan2(joystickPosition.Y, joystickPosition.X)) + (float)(MathHelper.PiOver2);
+                    targetRotation = (float)(-Math.Atan2(joystickPosition.Y, joystickPosition.X)) + MathHelper.PiOver2;
                     if (targetRotation < 0)
                     {
                         targetRotation = MathHelper.TwoPi + targetRotation;

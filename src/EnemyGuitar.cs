@@ -130,9 +130,9 @@ namespace wellato
                 {
                     // Waves 2 and 4 pulse per quarter note, other waves per half note.
                     if (soundtrack.waveNumber == 2 || soundtrack.waveNumber == 4)
-                        tint = Color.Lerp(color2, color1, (float)soundtrack.betweenQuarters());
+                        tint = Color.Lerp(color2, color1, soundtrack.betweenQuarters());
                     else
-                        tint = Color.Lerp(color2, color1, (float)soundtrack.betweenHalves());
+                        tint = Color.Lerp(color2, color1, soundtrack.betweenHalves());
                 }
                 // Turning is scaled by elapsed seconds, while the forward step below is a fixed
                 // amount per frame.

@@ -169,7 +169,7 @@ namespace wellato
                 }
                 else
                 {
-                    tint.A = (byte)(8);
+                    tint.A = 8;
                 }
             }
 
@@ -184,8 +184,8 @@ namespace wellato
             // Consider the line between the "faceThis" point and "position" to determine
             // the angle toward which you want to turn. (Remember you need to add Pi/2 to
             // this angle, because the sprite's unrotated state is facing up.)
-            float x = (float)(faceThis.X - position.X);
-            float y = (float)(faceThis.Y - position.Y);
+            float x = faceThis.X - position.X;
+            float y = faceThis.Y - position.Y;
 
             float desiredAngle = (float)Math.Atan2(y, x) + MathHelper.PiOver2;
 

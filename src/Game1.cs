@@ -1158,7 +1158,7 @@ namespace wellato
                                     // example, at 20000 points trueSpeed gains 0.2 before the
                                     // clamp.
                                     if (mode != 3) { enemy.speedVariable = MathHelper.Clamp(enemy.speedVariable, enemy.trueSpeed / 3f * zoomFactor, enemy.trueSpeed * zoomFactor); }
-                                    else { enemy.speedVariable = MathHelper.Clamp(enemy.speedVariable, (enemy.trueSpeed + (float)score * 0.00001f) / 3f * zoomFactor, (enemy.trueSpeed + (float)score * 0.00001f) * zoomFactor); }
+                                    else { enemy.speedVariable = MathHelper.Clamp(enemy.speedVariable, (enemy.trueSpeed + score * 0.00001f) / 3f * zoomFactor, (enemy.trueSpeed + score * 0.00001f) * zoomFactor); }
 
                                     // This runs for every enemy on the frame the wave changes,
                                     // including dead pooled ones. That keeps reused enemies at the

@@ -170,7 +170,7 @@ namespace wellato {
                         // betweenBars is raised to the fifth power so the green flash stays short
                         // near the end of each bar. For example, 0.5 gives about 0.03 and 0.9
                         // gives about 0.59.
-                        slowdownColor = Color.Lerp(Color.Red, Color.DarkGreen, (float)(Math.Pow((double)(soundtrack.betweenBars()), 5)));
+                        slowdownColor = Color.Lerp(Color.Red, Color.DarkGreen, (float)(Math.Pow(soundtrack.betweenBars(), 5)));
                     }
                     else {
                         slowdownColor = Color.Red;
@@ -179,7 +179,7 @@ namespace wellato {
                 else {
                     if (Game1.slowdownAvailable > 0)
                     {
-                        slowdownColor = Color.Lerp(color, Color.DarkGreen, (float)(Math.Pow((double)(soundtrack.betweenBars()), 5)));
+                        slowdownColor = Color.Lerp(color, Color.DarkGreen, (float)(Math.Pow(soundtrack.betweenBars(), 5)));
                     }
                     else
                     {
@@ -309,11 +309,11 @@ namespace wellato {
                 {
                     // The extra space on row 1 presumably lines it up with the other numbers in
                     // this font. Row 10 and above would push its name one digit to the right.
-                    tempString = " " + (int)(i + 1) + ".   " + Game1.highScoreList.list[i].name;
+                    tempString = " " + (i + 1) + ".   " + Game1.highScoreList.list[i].name;
                 }
                 else
                 {
-                    tempString = (int)(i + 1) + ".   " + Game1.highScoreList.list[i].name;
+                    tempString = (i + 1) + ".   " + Game1.highScoreList.list[i].name;
                 }
 
                 spriteBatch.DrawString(font, tempString, new Vector2(this.getHighScoreDrawPoint(i).X * viewportRect.Width, this.getHighScoreDrawPoint(i).Y * viewportRect.Height), color, 0, new Vector2(0f, 0f), 0.9f, SpriteEffects.None, 0);
@@ -339,13 +339,13 @@ namespace wellato {
                 // pulse on quarters, which is faster than the usual halves.
                 if (soundtrack.isWaveTransitioning == true)
                 {
-                    spriteBatch.DrawString(font, this.stringScore, new Vector2(0.25f * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenQuarters()), 2) * 0.25f, SpriteEffects.None, 0);
-                    spriteBatch.DrawString(font, this.stringWave, new Vector2(0.75f * viewportRect.Width, this.waveDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringWave) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenQuarters()), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringScore, new Vector2(0.25f * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenQuarters(), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringWave, new Vector2(0.75f * viewportRect.Width, this.waveDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringWave) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenQuarters(), 2) * 0.25f, SpriteEffects.None, 0);
                 }
                 else
                 {
-                    spriteBatch.DrawString(font, this.stringScore, new Vector2(0.25f * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25f, SpriteEffects.None, 0);
-                    spriteBatch.DrawString(font, this.stringWave, new Vector2(0.75f * viewportRect.Width, this.waveDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringWave) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringScore, new Vector2(0.25f * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenHalves(), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringWave, new Vector2(0.75f * viewportRect.Width, this.waveDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringWave) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenHalves(), 2) * 0.25f, SpriteEffects.None, 0);
                 }
                 return;
             }
@@ -356,32 +356,32 @@ namespace wellato {
                     // The origin is the texture size times the scale, not half the texture. At
                     // scale 0.5 this centres the icon at its base size, but the pulse scale is
                     // added on top of that.
-                    spriteBatch.Draw(this.slowdownTexture, new Vector2(this.slowdownDrawPoint.X * viewportRect.Width, this.slowdownDrawPoint.Y * viewportRect.Height), null, slowdownColor, 0, new Vector2(this.slowdownTexture.Width * slowdownScale, this.slowdownTexture.Height * slowdownScale), slowdownScale + (float)(Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25), SpriteEffects.None, 0);
-                    spriteBatch.Draw(this.playerTexture, new Vector2(this.livesDrawPoint.X * viewportRect.Width, this.livesDrawPoint.Y * viewportRect.Height), null, Color.Red, 0, new Vector2(this.playerTexture.Width * playerScale, this.playerTexture.Height * playerScale), playerScale + (float)(Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25), SpriteEffects.None, 0);
-                    spriteBatch.DrawString(font, this.stringScore, new Vector2(this.scoreDrawPoint.X * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenQuarters()), 2) * 0.25f, SpriteEffects.None, 0);
-                    spriteBatch.DrawString(font, this.stringWave, new Vector2(this.waveDrawPoint.X * viewportRect.Width, this.waveDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringWave) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenQuarters()), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.Draw(this.slowdownTexture, new Vector2(this.slowdownDrawPoint.X * viewportRect.Width, this.slowdownDrawPoint.Y * viewportRect.Height), null, slowdownColor, 0, new Vector2(this.slowdownTexture.Width * slowdownScale, this.slowdownTexture.Height * slowdownScale), slowdownScale + (float)(Math.Pow(soundtrack.betweenHalves(), 2) * 0.25), SpriteEffects.None, 0);
+                    spriteBatch.Draw(this.playerTexture, new Vector2(this.livesDrawPoint.X * viewportRect.Width, this.livesDrawPoint.Y * viewportRect.Height), null, Color.Red, 0, new Vector2(this.playerTexture.Width * playerScale, this.playerTexture.Height * playerScale), playerScale + (float)(Math.Pow(soundtrack.betweenHalves(), 2) * 0.25), SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringScore, new Vector2(this.scoreDrawPoint.X * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenQuarters(), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringWave, new Vector2(this.waveDrawPoint.X * viewportRect.Width, this.waveDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringWave) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenQuarters(), 2) * 0.25f, SpriteEffects.None, 0);
                     // The count sits 40 pixels to the right of its icon, a fixed pixel offset
                     // rather than a fraction, so the gap does not scale with resolution.
-                    spriteBatch.DrawString(font, this.stringLives, new Vector2(this.livesDrawPoint.X * viewportRect.Width + 40f, this.livesDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringLives) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25f, SpriteEffects.None, 0);
-                    spriteBatch.DrawString(font, this.stringSlowdown, new Vector2(this.slowdownDrawPoint.X * viewportRect.Width + 40f, this.slowdownDrawPoint.Y * viewportRect.Height), slowdownColor, 0, font.MeasureString(this.stringSlowdown) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringLives, new Vector2(this.livesDrawPoint.X * viewportRect.Width + 40f, this.livesDrawPoint.Y * viewportRect.Height), Color.Red, 0, font.MeasureString(this.stringLives) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenHalves(), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringSlowdown, new Vector2(this.slowdownDrawPoint.X * viewportRect.Width + 40f, this.slowdownDrawPoint.Y * viewportRect.Height), slowdownColor, 0, font.MeasureString(this.stringSlowdown) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenHalves(), 2) * 0.25f, SpriteEffects.None, 0);
                 }
                 else
                 {
-                    spriteBatch.Draw(this.slowdownTexture, new Vector2(this.slowdownDrawPoint.X * viewportRect.Width, this.slowdownDrawPoint.Y * viewportRect.Height), null, slowdownColor, 0, new Vector2(this.slowdownTexture.Width * slowdownScale, this.slowdownTexture.Height * slowdownScale), slowdownScale + (float)(Math.Pow((double)(soundtrack.betweenBars()), 2) * 0.25), SpriteEffects.None, 0);
-                    spriteBatch.Draw(this.playerTexture, new Vector2(this.livesDrawPoint.X * viewportRect.Width, this.livesDrawPoint.Y * viewportRect.Height), null, color, 0, new Vector2(this.playerTexture.Width * playerScale, this.playerTexture.Height * playerScale), playerScale + (float)(Math.Pow((double)(soundtrack.betweenBars()), 2) * 0.25), SpriteEffects.None, 0);
-                    spriteBatch.DrawString(font, this.stringScore, new Vector2(this.scoreDrawPoint.X * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25f, SpriteEffects.None, 0);
-                    spriteBatch.DrawString(font, this.stringWave, new Vector2(this.waveDrawPoint.X * viewportRect.Width, this.waveDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringWave) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25f, SpriteEffects.None, 0);
-                    spriteBatch.DrawString(font, this.stringLives, new Vector2(this.livesDrawPoint.X * viewportRect.Width + 40f, this.livesDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringLives) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenBars()), 2) * 0.25f, SpriteEffects.None, 0);
-                    spriteBatch.DrawString(font, this.stringSlowdown, new Vector2(this.slowdownDrawPoint.X * viewportRect.Width + 40f, this.livesDrawPoint.Y * viewportRect.Height), slowdownColor, 0, font.MeasureString(this.stringSlowdown) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenBars()), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.Draw(this.slowdownTexture, new Vector2(this.slowdownDrawPoint.X * viewportRect.Width, this.slowdownDrawPoint.Y * viewportRect.Height), null, slowdownColor, 0, new Vector2(this.slowdownTexture.Width * slowdownScale, this.slowdownTexture.Height * slowdownScale), slowdownScale + (float)(Math.Pow(soundtrack.betweenBars(), 2) * 0.25), SpriteEffects.None, 0);
+                    spriteBatch.Draw(this.playerTexture, new Vector2(this.livesDrawPoint.X * viewportRect.Width, this.livesDrawPoint.Y * viewportRect.Height), null, color, 0, new Vector2(this.playerTexture.Width * playerScale, this.playerTexture.Height * playerScale), playerScale + (float)(Math.Pow(soundtrack.betweenBars(), 2) * 0.25), SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringScore, new Vector2(this.scoreDrawPoint.X * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenHalves(), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringWave, new Vector2(this.waveDrawPoint.X * viewportRect.Width, this.waveDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringWave) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenHalves(), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringLives, new Vector2(this.livesDrawPoint.X * viewportRect.Width + 40f, this.livesDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringLives) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenBars(), 2) * 0.25f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, this.stringSlowdown, new Vector2(this.slowdownDrawPoint.X * viewportRect.Width + 40f, this.livesDrawPoint.Y * viewportRect.Height), slowdownColor, 0, font.MeasureString(this.stringSlowdown) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenBars(), 2) * 0.25f, SpriteEffects.None, 0);
                 }
                     
                 return;
             }
             // Any mode other than 1 or 2 shows no lives or waves, since that mode has one life and
             // one continuous wave. The slowdown and score are shifted to fill the space.
-            spriteBatch.Draw(this.slowdownTexture, new Vector2(0.65f * viewportRect.Width, this.slowdownDrawPoint.Y * viewportRect.Height), null, slowdownColor, 0, new Vector2(this.slowdownTexture.Width * slowdownScale, this.slowdownTexture.Height * slowdownScale), slowdownScale + (float)(Math.Pow((double)(soundtrack.betweenBars()), 2) * 0.25), SpriteEffects.None, 0);
-            spriteBatch.DrawString(font, this.stringSlowdown, new Vector2(0.65f * viewportRect.Width + 40f, this.livesDrawPoint.Y * viewportRect.Height), slowdownColor, 0, font.MeasureString(this.stringSlowdown) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenBars()), 2) * 0.25f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(font, this.stringScore, new Vector2(0.35f * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25f, SpriteEffects.None, 0);
+            spriteBatch.Draw(this.slowdownTexture, new Vector2(0.65f * viewportRect.Width, this.slowdownDrawPoint.Y * viewportRect.Height), null, slowdownColor, 0, new Vector2(this.slowdownTexture.Width * slowdownScale, this.slowdownTexture.Height * slowdownScale), slowdownScale + (float)(Math.Pow(soundtrack.betweenBars(), 2) * 0.25), SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, this.stringSlowdown, new Vector2(0.65f * viewportRect.Width + 40f, this.livesDrawPoint.Y * viewportRect.Height), slowdownColor, 0, font.MeasureString(this.stringSlowdown) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenBars(), 2) * 0.25f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, this.stringScore, new Vector2(0.35f * viewportRect.Width, this.scoreDrawPoint.Y * viewportRect.Height), color, 0, font.MeasureString(this.stringScore) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenHalves(), 2) * 0.25f, SpriteEffects.None, 0);
         }
 
         public void DrawMenu(SpriteBatch spriteBatch, Rectangle viewportRect, Music soundtrack) {
@@ -429,7 +429,7 @@ namespace wellato {
             for (int i = 0; i < Game1.gameState.menuOptions.Length; i++) {
                 if (Game1.gameState.menuOptions[i].exists) {
                     if (Game1.gameState.menuOptions[i].isSelected) {
-                        spriteBatch.DrawString(font, Game1.gameState.menuOptions[i].itemString, new Vector2(0.5f * viewportRect.Width, getMenuOptionDrawPoint(i).Y * viewportRect.Height), Color.Red, 0, font.MeasureString(Game1.gameState.menuOptions[i].itemString) * 0.5f, 1 + (float)Math.Pow((double)(soundtrack.betweenHalves()), 2) * 0.25f, SpriteEffects.None, 0);
+                        spriteBatch.DrawString(font, Game1.gameState.menuOptions[i].itemString, new Vector2(0.5f * viewportRect.Width, getMenuOptionDrawPoint(i).Y * viewportRect.Height), Color.Red, 0, font.MeasureString(Game1.gameState.menuOptions[i].itemString) * 0.5f, 1 + (float)Math.Pow(soundtrack.betweenHalves(), 2) * 0.25f, SpriteEffects.None, 0);
                     }
                     else {
                         if (Game1.gameState.menuOptions[i].isAvailable) {

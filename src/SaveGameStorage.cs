@@ -24,8 +24,7 @@ namespace wellato
 
         public IAsyncResult GetStorage()
         {
-            IAsyncResult result = Guide.BeginShowStorageDeviceSelector(null, null);
-            return result;
+            return Guide.BeginShowStorageDeviceSelector(null, null);
         }
 
         public void Save(SaveGame sg)

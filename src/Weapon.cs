@@ -65,7 +65,7 @@ namespace wellato
                     bullet.Position = Position;
                     bullet.rotation = rotation;
                     // (sin r, -cos r) points up at r = 0 because screen Y grows downward.
-                    bullet.speed = new Vector2((float)Math.Sin((double)rotation), -(float)Math.Cos((double)rotation)) * (13f - (float)(turnFactor * 2)) * Game1.zoomFactor;
+                    bullet.speed = new Vector2((float)Math.Sin(rotation), -(float)Math.Cos(rotation)) * (13f - (float)(turnFactor * 2)) * Game1.zoomFactor;
                     if (soundtrack.measureNumber == 1)
                     {
                         if (!slowdownFlag) { soundtrack.playMeasure1(); } else { soundtrack.playMeasure1Major();  }
@@ -87,7 +87,7 @@ namespace wellato
                 newBullet.visible = true;
                 newBullet.Position = Position;
                 newBullet.rotation = rotation;
-                newBullet.speed = new Vector2((float)Math.Sin((double)rotation), -(float)Math.Cos((double)rotation)) * (13f - (float)(turnFactor * 2)) * Game1.zoomFactor;
+                newBullet.speed = new Vector2((float)Math.Sin(rotation), -(float)Math.Cos(rotation)) * (13f - (float)(turnFactor * 2)) * Game1.zoomFactor;
                 if (soundtrack.measureNumber == 1)
                 {
                     if (!slowdownFlag) { soundtrack.playMeasure1(); } else { soundtrack.playMeasure1Major(); }
@@ -130,7 +130,7 @@ namespace wellato
                     bullet.visible = true;
                     bullet.Position = Position;
                     bullet.rotation = shotRotation;
-                    bullet.speed = new Vector2((float)Math.Sin((double)shotRotation), -(float)Math.Cos((double)shotRotation)) * (11.8f - (float)(turnFactor * 2)) * Game1.zoomFactor;
+                    bullet.speed = new Vector2((float)Math.Sin(shotRotation), -(float)Math.Cos(shotRotation)) * (11.8f - (float)(turnFactor * 2)) * Game1.zoomFactor;
                     if (soundtrack.fireMode == 1)
                     {
                         if (soundtrack.measureNumber == 1)
@@ -153,7 +153,7 @@ namespace wellato
                 newBullet.visible = true;
                 newBullet.Position = Position;
                 newBullet.rotation = shotRotation;
-                newBullet.speed = new Vector2((float)Math.Sin((double)shotRotation), -(float)Math.Cos((double)shotRotation)) * (11.8f - (float)(turnFactor * 2)) * Game1.zoomFactor;
+                newBullet.speed = new Vector2((float)Math.Sin(shotRotation), -(float)Math.Cos(shotRotation)) * (11.8f - (float)(turnFactor * 2)) * Game1.zoomFactor;
                 if (soundtrack.fireMode == 1)
                 {
                     if (soundtrack.measureNumber == 1)
@@ -198,7 +198,7 @@ namespace wellato
                     bullet.visible = true;
                     bullet.Position = Position;
                     bullet.rotation = shotRotation;
-                    bullet.speed = new Vector2((float)Math.Sin((double)shotRotation), -(float)Math.Cos((double)shotRotation)) * (11.8f - (float)(turnFactor * 2)) * Game1.zoomFactor;
+                    bullet.speed = new Vector2((float)Math.Sin(shotRotation), -(float)Math.Cos(shotRotation)) * (11.8f - (float)(turnFactor * 2)) * Game1.zoomFactor;
                     fired = true;
                     break;
                 }
@@ -210,7 +210,7 @@ namespace wellato
                 newBullet.visible = true;
                 newBullet.Position = Position;
                 newBullet.rotation = shotRotation;
-                newBullet.speed = new Vector2((float)Math.Sin((double)shotRotation), -(float)Math.Cos((double)shotRotation)) * (11.8f - (float)(turnFactor * 2)) * Game1.zoomFactor;
+                newBullet.speed = new Vector2((float)Math.Sin(shotRotation), -(float)Math.Cos(shotRotation)) * (11.8f - (float)(turnFactor * 2)) * Game1.zoomFactor;
                 bullets.Add(newBullet);
             }
         }
@@ -240,7 +240,7 @@ namespace wellato
             {
                 // Converts the stick angle (counterclockwise from +X, Y up) into this angle
                 // system: (0,1) maps to 0 and (1,0) maps to π/2.
-                targetRotation = -(float)Math.Atan2((double)joystickPosition.Y, (double)joystickPosition.X) + MathHelper.PiOver2;
+                targetRotation = -(float)Math.Atan2(joystickPosition.Y, joystickPosition.X) + MathHelper.PiOver2;
                 // Keeps the target inside [0, 2π). For example, stick (-1, 1) gives -π/4, which
                 // becomes 7π/4.
                 if (targetRotation < 0)
@@ -518,7 +518,7 @@ namespace wellato
             }
             if (joystickPosition.X != 0 && joystickPosition.Y != 0)
             {
-                targetRotation = -(float)Math.Atan2((double)joystickPosition.Y, (double)joystickPosition.X) + MathHelper.PiOver2;
+                targetRotation = -(float)Math.Atan2(joystickPosition.Y, joystickPosition.X) + MathHelper.PiOver2;
                 if (targetRotation < 0)
                 {
                     targetRotation = MathHelper.TwoPi + targetRotation;
