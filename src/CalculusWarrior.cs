@@ -258,7 +258,7 @@ namespace wellato
                 }
                 else if (joystickPosition.Y < 0)
                 {
-                    targetRotation = (float)(Math.PI); // down
+                    targetRotation = MathHelper.Pi; // down
                 }
                 else
                 {
@@ -348,7 +348,7 @@ namespace wellato
                 }
                 else if (keyboardState.IsKeyDown(Keys.Left))
                 {
-                    if (rotation > (float)(Math.PI / 2) && rotation < (float)((3 * Math.PI) / 2))
+                    if (rotation > MathHelper.PiOver2 && rotation < (float)((3 * Math.PI) / 2))
                     {
                         rotation += 5 * (float)theGameTime.ElapsedGameTime.TotalSeconds;
                         rotation = MathHelper.Clamp(rotation, 0, (float)((3 * Math.PI) / 2));
@@ -409,7 +409,7 @@ namespace wellato
                 }
                 else if (keyboardState.IsKeyDown(Keys.Right))
                 {
-                    if (rotation > (float)((3 * Math.PI) / 2) || (rotation >= 0 && rotation < (float)(Math.PI / 2)))
+                    if (rotation > (float)((3 * Math.PI) / 2) || (rotation >= 0 && rotation < MathHelper.PiOver2))
                     {
                         rotation += 5 * (float)theGameTime.ElapsedGameTime.TotalSeconds;
                         if (rotation > MathHelper.TwoPi)
@@ -417,14 +417,14 @@ namespace wellato
                             rotation -= MathHelper.TwoPi;
                         }
                     }
-                    else if (rotation != (float)(Math.PI / 2))
+                    else if (rotation != MathHelper.PiOver2)
                     {
                         rotation -= 5 * (float)theGameTime.ElapsedGameTime.TotalSeconds;
-                        rotation = MathHelper.Clamp(rotation, (float)(Math.PI / 2), MathHelper.TwoPi);
+                        rotation = MathHelper.Clamp(rotation, MathHelper.PiOver2, MathHelper.TwoPi);
                     }
                     else
                     {
-                        rotation = (float)(Math.PI / 2);
+                        rotation = MathHelper.PiOver2;
                     }
                 }
                 else if (keyboardState.IsKeyDown(Keys.Up))

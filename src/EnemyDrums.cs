@@ -138,7 +138,7 @@ namespace wellato
                 }
 
                 //rotation calculation
-                rotation = (float)Math.Pow(soundtrack.betweenHalves(), 4) * 2 * (float)Math.PI;
+                rotation = (float)Math.Pow(soundtrack.betweenHalves(), 4) * MathHelper.TwoPi;
 
                 //follow our hero
                 directionRotation = TurnToFace(

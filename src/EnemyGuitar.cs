@@ -163,7 +163,7 @@ namespace wellato
 
             // Atan2 measures from the x axis; adding a quarter turn makes 0 point up, matching the
             // movement vector.
-            float desiredAngle = (float)Math.Atan2(y, x) + (float)Math.PI / 2;
+            float desiredAngle = (float)Math.Atan2(y, x) + MathHelper.PiOver2;
             // Wrapping keeps the turn on the short way round, e.g. a raw difference of 3π/2
             // becomes -π/2.
             float difference = WrapAngle(desiredAngle - currentAngle);

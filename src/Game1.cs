@@ -335,7 +335,7 @@ namespace wellato
             Vector2 leftBottom = new Vector2(rectangle.Left, rectangle.Bottom);
             Vector2 rightBottom = new Vector2(rectangle.Right, rectangle.Bottom);
 
-            // Transform all four corners into work space
+            // Transform all four corners into world space
             Vector2.Transform(ref leftTop, ref transform, out leftTop);
             Vector2.Transform(ref rightTop, ref transform, out rightTop);
             Vector2.Transform(ref leftBottom, ref transform, out leftBottom);

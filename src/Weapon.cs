@@ -270,7 +270,7 @@ namespace wellato
             }
             // Snaps to the target when it is within 0.08 rad, so the step can't overshoot back and
             // forth around it.
-            if ((Math.Abs(rotation - targetRotation) <= 0.08f) || Math.Abs((Math.Abs(rotation - targetRotation)) - (2 * Math.PI)) <= .08f)
+            if ((Math.Abs(rotation - targetRotation) <= 0.08f) || Math.Abs(Math.Abs(rotation - targetRotation) - MathHelper.TwoPi) <= .08f)
             {
                 rotation = targetRotation;
             }
@@ -545,7 +545,7 @@ namespace wellato
                 targetRotation = rotation;
             }
             // Same turning logic as UpdateOneShot.
-            if ((Math.Abs(rotation - targetRotation) <= 0.08f) || Math.Abs((Math.Abs(rotation - targetRotation)) - (2 * Math.PI)) <= .08f)
+            if ((Math.Abs(rotation - targetRotation) <= 0.08f) || Math.Abs(Math.Abs(rotation - targetRotation) - MathHelper.TwoPi) <= .08f)
             {
                 rotation = targetRotation;
             }
